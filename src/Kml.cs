@@ -51,9 +51,7 @@ namespace maps
                     str = str.Replace("$urlst", "http://maps.google.com/mapfiles/kml/shapes/info_circle.png");
                 }
 
-                // The file is named after the player, not fid, so a later marker with the same
-                // name overwrites this one.
-                File.WriteAllText(TempFilePath(name), str);
+                File.WriteAllText(TempFilePath(fid), str);
             }
             catch
             {

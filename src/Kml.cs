@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 
 namespace maps
 {
@@ -23,6 +24,16 @@ namespace maps
             try
             {
                 string str = File.ReadAllText("c:\\At\\config\\in.txt");
+                // The values go into XML text and attributes, so markup characters are escaped;
+                // fid also names the file, so only its copy in the template is escaped.
+                name = SecurityElement.Escape(name);
+                label = SecurityElement.Escape(label);
+                Latitude = SecurityElement.Escape(Latitude);
+                Longitude = SecurityElement.Escape(Longitude);
+                login = SecurityElement.Escape(login);
+                time = SecurityElement.Escape(time);
+                mode = SecurityElement.Escape(mode);
+                content = SecurityElement.Escape(content);
                 str = str.Replace("$name", name);
                 str = str.Replace("$label", label);
                 // The template must spell this placeholder "$lognitude"; a "$longitude"
@@ -31,7 +42,7 @@ namespace maps
                 str = str.Replace("$latitude", Latitude);
                 str = str.Replace("$login", login);
                 str = str.Replace("$time", time);
-                str = str.Replace("$fid", fid);
+                str = str.Replace("$fid", SecurityElement.Escape(fid));
                 str = str.Replace("$mode", mode);
                 // Content is substituted last, so placeholder text inside the message is left as
                 // is, while placeholders inside earlier values get replaced.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using Xunit;
 
@@ -44,6 +45,9 @@ namespace maps
             Assert.Contains("37.61,55.75", bort);
             Assert.Contains("shapes/airports.png", bort);
             Assert.Contains("shapes/info_circle.png", user);
+            kml.SetPlacemark("Tom & Jerry", "cat", "1", "2", "tom", "12:10", "user", "a < b", "103", "walk");
+            XDocument doc = XDocument.Parse(File.ReadAllText(Path.Combine(Temp, "103.kml")));
+            Assert.Equal("a < b", doc.Descendants(doc.Root.Name.Namespace + "description").Single().Value);
         }
 
         [Fact]
